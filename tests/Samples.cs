@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.CompilerServices;
 using Pelridex.VA.Models;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -7,6 +9,14 @@ namespace Pelridex.VA.Tests
 {
 	static class Samples
 	{
+		/// <summary>The stand-in platform, keeping its files in a new folder for each run.</summary>
+		[ModuleInitializer]
+		internal static void SetUp()
+		{
+			Environment.SetEnvironmentVariable("STANDIN_DATA", Directory.CreateTempSubdirectory("pelridex-tests").FullName);
+			StandIn.Platform.Init();
+		}
+
 		/// <summary>Three tests, not in date order; the last has no VAS for the left eye.</summary>
 		public static ScoresForView[] Scores() => new[]
 		{
