@@ -1,9 +1,10 @@
 // Stand-in for MAUI Essentials' iOS platform parts, plugged into the real MAUI Essentials through
-// its internal SetDefault/SetCurrent hooks. Share, Browser and Launcher print what they would show
-// or open; FileSystem uses folders on this machine (STANDIN_DATA, or the user's local app data);
-// Preferences persist in a file there; DeviceInfo says iOS and describes one stand-in device, whose
-// model is STANDIN_DEVICE_MODEL (default iPhone14,2) or, where SIMULATOR_MODEL_IDENTIFIER is set as
-// on a simulator, a simulator on this machine's processor; AppInfo comes from the entry assembly.
+// its internal SetDefault/SetCurrent hooks; MainThread runs through the stand-in dispatcher.
+// Share, Browser and Launcher print what they would show or open; FileSystem uses folders on this
+// machine (STANDIN_DATA, or the user's local app data); Preferences persist in a file there;
+// DeviceInfo says iOS and describes one stand-in device, whose model is STANDIN_DEVICE_MODEL
+// (default iPhone14,2) or, where SIMULATOR_MODEL_IDENTIFIER is set as on a simulator, a simulator
+// on this machine's processor; AppInfo comes from the entry assembly.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,12 +34,14 @@ namespace StandIn
 			Plug(typeof(Launcher), "SetDefault", new LauncherImplementation());
 			Plug(typeof(DeviceInfo), "SetCurrent", new DeviceInfoImplementation());
 			Plug(typeof(AppInfo), "SetCurrent", new AppInfoImplementation());
-			DispatcherProvider.SetCurrent(new DispatcherImplementation());
+			var dispatcher = new DispatcherImplementation();
+			DispatcherProvider.SetCurrent(dispatcher);
+			Plug(typeof(MainThread), "SetCustomImplementation", new Func<bool>(() => !dispatcher.IsDispatchRequired), new Action<Action>(action => dispatcher.Dispatch(action)));
 		}
 
-		static void Plug(Type essentials, string hook, object implementation)
+		static void Plug(Type essentials, string hook, params object[] implementation)
 		{
-			essentials.GetMethod(hook, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { implementation });
+			essentials.GetMethod(hook, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, implementation);
 		}
 	}
 
