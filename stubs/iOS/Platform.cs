@@ -2,9 +2,9 @@
 // its internal SetDefault/SetCurrent hooks; MainThread runs through the stand-in dispatcher.
 // Share, Browser and Launcher print what they would show or open; FileSystem uses folders on this
 // machine (STANDIN_DATA, or the user's local app data); Preferences persist in a file there;
-// DeviceInfo says iOS and describes one stand-in device, whose model is STANDIN_DEVICE_MODEL
-// (default iPhone14,2) or, where SIMULATOR_MODEL_IDENTIFIER is set as on a simulator, a simulator
-// on this machine's processor; AppInfo comes from the entry assembly.
+// DeviceInfo says iOS (or STANDIN_PLATFORM) and describes one stand-in device, whose model is
+// STANDIN_DEVICE_MODEL (default iPhone14,2) or, where SIMULATOR_MODEL_IDENTIFIER is set as on a
+// simulator, a simulator on this machine's processor; AppInfo comes from the entry assembly.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -158,7 +158,7 @@ namespace StandIn
 		public string Name => "Stand-in iPhone";
 		public string VersionString => "18.0";
 		public Version Version => new Version(18, 0);
-		public DevicePlatform Platform => DevicePlatform.iOS;
+		public DevicePlatform Platform => DevicePlatform.Create(Environment.GetEnvironmentVariable("STANDIN_PLATFORM") ?? "iOS");
 		public DeviceIdiom Idiom => DeviceIdiom.Phone;
 		public DeviceType DeviceType => simulator ? DeviceType.Virtual : DeviceType.Physical;
 	}
