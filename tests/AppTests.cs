@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Microsoft.Maui;
@@ -22,15 +23,32 @@ namespace Pelridex.VA.Tests
 		}
 
 		[Fact]
-		public void StartOnDeviceCountsLaunchAndTakesModelPpi()
+		public void StartCommandBuildsTheAppAndCountsLaunchesAcrossRuns()
+		{
+			var data = Directory.CreateTempSubdirectory("pelridex-start").FullName;
+			string Start()
+			{
+				var start = new ProcessStartInfo("dotnet", "run --no-build --project ../../../../002_PelridexVAiOS") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true };
+				start.Environment["STANDIN_DATA"] = data;
+				using var process = Process.Start(start);
+				process.StandardInput.Close();
+				return process.StandardOutput.ReadToEnd();
+			}
+
+			var first = Start();
+			Assert.Contains("AppDelegate created", first);
+			Assert.Contains("MauiProgram.CreateMauiApp()", first);
+			Assert.Contains("App shows ChartPage", first);
+			Assert.Contains("Settings.LaunchCount = 1", first);
+			Assert.Contains("Settings.LaunchCount = 2", Start());
+		}
+
+		[Fact]
+		public void StartOnDeviceTakesModelPpiAndRegistersServices()
 		{
 			Environment.SetEnvironmentVariable("STANDIN_DEVICE_MODEL", "iPhone12,1");
-			Launch(null);
-			var count = Preferences.Get("Settings.LaunchCount", 0);
-
 			var appDelegate = Launch(null);
 
-			Assert.Equal(count + 1, Preferences.Get("Settings.LaunchCount", 0));
 			Assert.False(Preferences.Get("Settings.PpiNotYetSupported", true));
 			Assert.Equal(326m, DeviceDisplayInfo.Instance.XPpi);
 			Assert.Equal(326m, DeviceDisplayInfo.Instance.YPpi);
