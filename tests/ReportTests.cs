@@ -21,7 +21,7 @@ namespace Pelridex.VA.Tests
 			Assert.Contains("<td class=\"below100\">85</td>", rows[0]);
 			Assert.Contains("<td>5</td>", rows[0]);
 			Assert.Contains("<td class=\"negative\">-10</td>", rows[0]);
-			Assert.Contains("<td>100</td>", rows[1]);
+			Assert.Contains("<td class=\"below100\">90</td>\n<td>100</td>", rows[1].Replace("\r", ""));
 			// No VAS for the left eye: an empty cell, not marked.
 			Assert.Contains("<td>2026-05-20</td><td>VAS</td><td></td><td>105</td>\n<td></td>\n<td>105</td>", rows[2].Replace("\r", ""));
 		}
