@@ -36,19 +36,9 @@ namespace Pelridex.VA.Models
 namespace Pelridex.VA.Models.Client
 {
 	/// <summary>
-	/// A test's scores as the feedback service takes them.
+	/// A test's scores as the feedback service takes them: the same values as the app's.
 	/// </summary>
-	public class ScoresForView
+	public class ScoresForView : Pelridex.VA.Models.ScoresForView
 	{
-		public DateTime Date { get; set; }
-		public string Notation { get; set; }
-		public string LScoreDisplayed { get; set; }
-		public string RScoreDisplayed { get; set; }
-		public int? LVAS { get; set; }
-		public int? RVAS { get; set; }
-		public int ChartIndex { get; set; }
-		public int? LDelta { get; set; }
-		public int? RDelta { get; set; }
-		public bool IsRecent { get; set; }
 	}
 }
