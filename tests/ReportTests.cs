@@ -39,6 +39,12 @@ namespace Pelridex.VA.Tests
 			Assert.True(dates[0] < dates[1] && dates[1] < dates[2]);
 			Assert.Contains("\"LVAS\":90,\"RVAS\":100", data);
 			Assert.Contains("\"LVAS\":null,\"RVAS\":105", data);
+
+			// Of more than 20 tests, the chart holds the latest 20.
+			var many = Enumerable.Range(1, 21).Select(d => new Models.ScoresForView { Date = new DateTime(2026, 1, d) }).ToArray();
+			data = new PatientScoresToLineChartHtml().CreateHtml(new Models.ScoresOfPatient { AllScores = many }, "{{objectToJsonText AllScores}}");
+			Assert.Contains("\"Date\":\"2026-01-21", data);
+			Assert.DoesNotContain("\"Date\":\"2026-01-01", data);
 		}
 
 		[Fact]

@@ -12,10 +12,11 @@ namespace Pelridex.VA.Tests
 	public class ShareTests
 	{
 		[Fact]
-		public async Task TextOfAllTestsAndOfOneNamesTheSelectedChartAndSkipsMainLineForVas()
+		public async Task TextOfAllTestsAndOfOneNamesEachTestsChartAndSkipsMainLineForVas()
 		{
 			Settings.Instance.SelectedChartIndex = 1;
 			var scores = Samples.Scores();
+			scores[2].ChartIndex = 2;
 			string all = null, one = null;
 
 			var printed = await Samples.Printed(async () =>
@@ -25,8 +26,8 @@ namespace Pelridex.VA.Tests
 			});
 			Settings.Instance.SelectedChartIndex = 0;
 
-			var first = "Date: 2026-03-01\nChart: Tumbling E\nSnellen - OS: 20/25; OD: 20/40\nVAS - OS: 95; OD: 85\n";
-			var vas = "Date: 2026-05-20\nChart: Tumbling E\nVAS - OS: ; OD: 105\n";
+			var first = "Date: 2026-03-01\nChart: Snellen\nSnellen - OS: 20/25; OD: 20/40\nVAS - OS: 95; OD: 85\n";
+			var vas = "Date: 2026-05-20\nChart: Landolt C\nVAS - OS: ; OD: 105\n";
 			Assert.StartsWith("Name: Ann Lee\n" + first, all.Replace("\r", ""));
 			Assert.EndsWith(vas, all.Replace("\r", ""));
 			Assert.Equal("Name: Ann Lee\n" + vas, one.Replace("\r", ""));

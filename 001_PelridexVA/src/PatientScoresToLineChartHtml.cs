@@ -16,10 +16,8 @@ public class PatientScoresToLineChartHtml : IScoresToHtml
 		{
 			if (arguments[0] is ScoresForView[] scores)
 			{
-				// Takes the first 20 entries in array order and only then sorts that subset by
-				// date, so with more than 20 scores the chart holds whichever come first, not the
-				// latest.
-				var sortedList = scores.Take(20).OrderBy(d => d.Date).ToArray();
+				// Sorts by date and keeps the latest 20 scores.
+				var sortedList = scores.OrderBy(d => d.Date).TakeLast(20).ToArray();
 				// Written unescaped so the JSON reaches the template as raw script data; an
 				// HTML-encoded write would break it.
 				textWriter.WriteSafeString(JsonSerializer.Serialize(sortedList, null as JsonSerializerOptions));

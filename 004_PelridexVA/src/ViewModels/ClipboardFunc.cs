@@ -23,9 +23,8 @@ namespace Pelridex.VA.ViewModels
         private static void CopyScoresOf1TestAsText(ScoresOfEyes s, StringBuilder builder)
         {
             builder.AppendLine("Date: " + s.Date.ToString("yyyy-MM-dd"));
-            // The chart name comes from the current setting, not from the test, so older tests are
-            // labelled with whichever chart is selected now.
-            var chart = StaticConstants.ChartNames[Settings.Instance.SelectedChartIndex];
+            // The chart name comes from the test when it holds one, else from the current setting.
+            var chart = StaticConstants.ChartNames[s is ScoresForView v ? v.ChartIndex : Settings.Instance.SelectedChartIndex];
             builder.AppendLine("Chart: " + chart);
             // When the notation is VAS, the main line is skipped so the VAS scores are not printed
             // twice.
