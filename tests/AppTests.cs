@@ -28,7 +28,7 @@ namespace Pelridex.VA.Tests
 			var data = Directory.CreateTempSubdirectory("pelridex-start").FullName;
 			string Start()
 			{
-				var start = new ProcessStartInfo("dotnet", "run --no-build --project ../../../../002_PelridexVAiOS") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true };
+				var start = new ProcessStartInfo("dotnet", "run --no-build --project ../../../../PelridexVAiOS") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true };
 				start.Environment["STANDIN_DATA"] = data;
 				using var process = Process.Start(start);
 				process.StandardInput.Close();
