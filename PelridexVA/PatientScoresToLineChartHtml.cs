@@ -20,7 +20,7 @@ public class PatientScoresToLineChartHtml : IScoresToHtml
 				var sortedList = scores.OrderBy(d => d.Date).TakeLast(20).ToArray();
 				// Written unescaped so the JSON reaches the template as raw script data; an
 				// HTML-encoded write would break it.
-				textWriter.WriteSafeString(JsonSerializer.Serialize(sortedList, null as JsonSerializerOptions));
+				textWriter.WriteSafeString(JsonSerializer.Serialize(sortedList));
 			}
 		});
 	}

@@ -45,7 +45,7 @@ namespace Pelridex.VA.iOS
             var scale = UIScreen.MainScreen.Scale;
             var nativeScale = UIScreen.MainScreen.NativeScale;
             // Points-based density: 160 times the scale factor, so a scale of 3 gives 480.
-            var dotPerInch = (nfloat)160 * scale;
+            var dotPerInch = 160 * scale;
 
             decimal inch;
             try

@@ -10,17 +10,14 @@ namespace Pelridex.VA.ViewModels
 	{
 		public static string CreateCsvText(ScoresForView[] allScores)
 		{
-			using (var stream = new MemoryStream())
+			var csvText = new StringBuilder();
+
+			using (var writer = new StringWriter(csvText))
+			using (var csvWriter = new CsvWriter(writer, CultureInfo.CurrentCulture, leaveOpen: false))
 			{
-				var csvText = new StringBuilder();
+				csvWriter.WriteRecords(allScores);
 
-				using (var writer = new StringWriter(csvText))
-				using (var csvWriter = new CsvWriter(writer, CultureInfo.CurrentCulture, leaveOpen: false))
-				{
-					csvWriter.WriteRecords(allScores);
-
-					return csvText.ToString();
-				}
+				return csvText.ToString();
 			}
 		}
 
