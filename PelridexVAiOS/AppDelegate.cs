@@ -47,10 +47,10 @@ namespace Pelridex.VA.iOS
             // Points-based density: 160 times the scale factor, so a scale of 3 gives 480.
             var dotPerInch = 160 * scale;
 
-            decimal inch;
+            decimal devicePpi;
             try
             {
-                inch = DevicePpi.GetPpi();
+                devicePpi = DevicePpi.GetPpi();
             }
             catch (NotSupportedException)
             {
@@ -72,7 +72,7 @@ namespace Pelridex.VA.iOS
             // lingers.
             Microsoft.Maui.Storage.Preferences.Set("Settings.PpiNotYetSupported", false);
             Pelridex.VA.Models.DeviceDisplayInfo.Instance.Init(Convert.ToDecimal(scale), Convert.ToDecimal(nativeScale),
-                Convert.ToInt32(rect.Width), Convert.ToInt32(rect.Height), inch, inch, Convert.ToInt32(dotPerInch));
+                Convert.ToInt32(rect.Width), Convert.ToInt32(rect.Height), devicePpi, devicePpi, Convert.ToInt32(dotPerInch));
         }
 
         public override void OnResignActivation(UIApplication uiApplication)

@@ -7,11 +7,11 @@ namespace Pelridex.VA.iOS
     {
         public static Microsoft.Maui.Hosting.MauiApp CreateMauiApp()
         {
-            var builder = Microsoft.Maui.Hosting.MauiApp.CreateBuilder(true).UseSharedMauiApp().ConfigureMauiHandlers(configureDelegate =>
+            var builder = Microsoft.Maui.Hosting.MauiApp.CreateBuilder(true).UseSharedMauiApp().ConfigureMauiHandlers(handlers =>
             {
                 // Only ChartPage gets the keyboard handler; other pages keep their default
                 // handlers.
-                configureDelegate.AddHandler(typeof(Pelridex.VA.Views.ChartPage), typeof(KeyboardManagerHandler));
+                handlers.AddHandler(typeof(Pelridex.VA.Views.ChartPage), typeof(KeyboardManagerHandler));
             });
             builder.Services.AddSingleton<KeyboardManager>();
 
